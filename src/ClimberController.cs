@@ -2,6 +2,8 @@ using Spine.Unity;
 using System;
 using System.Collections;
 using UnityEngine;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
 
 public class ClimberController : MonoBehaviour
 {
@@ -345,9 +347,9 @@ public class ClimberController : MonoBehaviour
         
         if (!showingAd && AppModel._currentDistance >= 50)
         {
-            if ((AppModel._data._likeState == LikeState.Unknown) ||
+            if ((AppModel._data._likeState == LikeState.Unset) ||
                 (AppModel._data._likeState == LikeState.Yes &&
-                 AppModel._data._reviewState == ReviewState.Unknown) ||
+                 AppModel._data._reviewState == ReviewState.Unset) ||
                 (AppModel._data._reviewState == ReviewState.No &&
                  timeTilRequest.HasValue && timeTilRequest.Value.TotalDays >= 3))
             {

@@ -61,7 +61,7 @@ public class ReviewController : MonoBehaviour
 		}
 		else if (AppModel._data._likeState == LikeState.No)
 		{
-			AppModel._data._reviewState = ReviewState.Yes;
+			AppModel._data._reviewState = ReviewState.Never;
 			HideReview();	
 		}
 		else if (AppModel._data._likeState == LikeState.Yes)

@@ -177,7 +177,7 @@ public class SectionLoader : MonoBehaviour
 		{
 			go.transform.parent = map.MapObject.transform;
 			
-			go.GetComponentInChildren<Obstacle>().Setup((obj.Name.Contains("Right")) ? Obstacle.Side.Right : Obstacle.Side.Left, position);
+			go.GetComponentInChildren<Obstacle>().Setup((obj.Name.Contains("Right")) ? Side.Right : Side.Left, position);
 		}
 	}
 }

@@ -1,0 +1,5 @@
+public enum ChameleonState
+{
+	Transparent,
+	Visible
+}

@@ -1,0 +1,6 @@
+public enum ClimberSide
+{
+	Left,
+	Right,
+	Switching
+}

@@ -1,0 +1,6 @@
+public enum GliderState
+{
+	Waiting,
+	Flying,
+	Crashing
+}

@@ -1,0 +1,6 @@
+public enum LikeState
+{
+	Unset,
+	Yes,
+	No
+}

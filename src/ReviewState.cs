@@ -1,0 +1,7 @@
+public enum ReviewState
+{
+	Unset,
+	Yes,
+	No,
+	Never
+}

@@ -1,0 +1,7 @@
+public enum RocketState
+{
+	Idle,
+	Starting,
+	Flying,
+	Stopping
+}

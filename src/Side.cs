@@ -1,0 +1,5 @@
+public enum Side
+{
+	Left,
+	Right
+}

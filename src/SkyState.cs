@@ -1,0 +1,6 @@
+public enum SkyState
+{
+	Day,
+	Dusk,
+	Night
+}

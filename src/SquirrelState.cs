@@ -1,0 +1,5 @@
+public enum SquirrelState
+{
+	Friendly,
+	Angry
+}

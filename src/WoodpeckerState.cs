@@ -1,0 +1,5 @@
+public enum WoodpeckerState
+{
+	Normal,
+	Shocked
+}
