@@ -47,6 +47,19 @@ namespace UnityEngine
 			}
 		}
 
+		// Ends every object of the running scenes, as a restart of the player does; prefab assets stay.
+		public static void Reset()
+		{
+			foreach (var go in objects.ToArray())
+			{
+				if (!go.IsAsset) MarkDestroyed(go);
+			}
+			objects.Clear();
+			foreach (var list in new IList[] { held, colliders, destroyQueue, pendingStart, live, coroutines, later }) list.Clear();
+			contacts.Clear();
+			Time.timeScale = 1;
+		}
+
 		public static void Later(Action action)
 		{
 			later.Add(action);
