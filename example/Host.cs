@@ -91,7 +91,7 @@ public static class Host
 		s.AppendLine(string.Format("climber: {0} at ({1:F2}, {2:F2}), {3}, animation {4}, skin {5}", climber.x < -0.5f ? "left" : climber.x > 0.5f ? "right" : "switching",
 			climber.x, climber.y, AppModel._alive ? "climbing" : "not climbing", Scenes.climber.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName,
 			Scenes.climber.GetComponent<CombinedSkin>()._level));
-		s.AppendLine("sound: " + (AudioListener.volume > 0 ? "on" : "off") + ", level " + AppModel._data._currentLevel + ", total coins " + AppModel._data._totalCoinCount);
+		s.AppendLine("sound: " + (AudioListener.volume > 0 ? "on" : "off") + " (icon " + Scenes.sound.GetComponentInChildren<Image>().sprite.name + "), level " + AppModel._data._currentLevel + ", total coins " + AppModel._data._totalCoinCount);
 		s.AppendLine("pause: " + Shown(Scenes.pauseOverlay) + ", time scale " + Time.timeScale + ", pause button " + Shown(Scenes.buttons["Pause"]));
 		var tutorials = new[] { Scenes.tutorial._switch, Scenes.tutorial._rocket, Scenes.tutorial._continue, Scenes.tutorial._preUpgrade, Scenes.tutorial._upgrade }.Where(t => t.activeSelf);
 		s.AppendLine("tutorial: " + (tutorials.Any() ? string.Join(", ", tutorials.Select(t => t.name)) : "hidden"));

@@ -87,12 +87,12 @@ namespace UnityEngine
 		{
 			if (clip == null) return;
 			playing = clip;
-			playStart = Time.unscaledTime;
+			playStart = Time.time;
 		}
 
 		internal void Tick()
 		{
-			if (playing == null || Time.unscaledTime - playStart < playing.length - 0.0001f) return;
+			if (playing == null || Time.time - playStart < playing.length - 0.0001f) return;
 			var clip = playing;
 			playing = null;
 			state = clip.state ?? state;
