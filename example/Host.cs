@@ -98,6 +98,11 @@ public static class Host
 		s.AppendLine("review: " + Shown(Scenes.review) + (Scenes.review.activeSelf ? " \"" + Scenes.reviewText.text.Replace("\n", " ") + "\"" : ""));
 		s.AppendLine("purchase dialog: " + Shown(Scenes.purchaseDialog) + (Scenes.purchaseDialog.activeSelf ? " \"" + Scenes.purchaseText.text + "\"" : "") + ", NoAds button " + Shown(Scenes.buttons["NoAds"]));
 		s.AppendLine("ad: " + Shown(Scenes.adBackdrop));
+		var alpha = Shader.PropertyToID("_Alpha");
+		var sky = Scenes.sky;
+		s.AppendLine(string.Format("sky: day {0:F1}, dusk {1:F1}, night {2:F1}; clouds {3}, birds {4}, leaves {5}, easter egg {6}", sky._day.GetComponent<MeshRenderer>().material.GetFloat(alpha),
+			sky._dusk.GetComponent<MeshRenderer>().material.GetFloat(alpha), sky._night.GetComponent<MeshRenderer>().material.GetFloat(alpha),
+			Scenes.clouds.childCount, Scenes.birds.childCount, Scenes.leaves.childCount, GameObject.FindGameObjectsWithTag("EasterEgg").Length > 0 ? "shown" : "hidden"));
 		var upgradeScene = Scenes.upgrade != null && Scenes.upgrade.gameObject.activeInHierarchy;
 		s.AppendLine("upgrade scene: " + (upgradeScene ? "shown, " + Scenes.level.text + ", " + Scenes.buttons["Upgrade"].GetComponentInChildren<Text>().text
 			+ (Scenes.buttons["Upgrade"].GetComponent<ButtonScript>()._enabled ? "" : " grey") + ", coins " + Scenes.upgradeCoins.text : "hidden"));

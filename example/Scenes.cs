@@ -21,6 +21,8 @@ public static class Scenes
 	public static UpgradeController upgrade;
 	public static Text level, upgradeCoins;
 	public static SoundToggleButton sound;
+	public static SkyController sky;
+	public static Transform clouds, birds, leaves;
 
 	private static readonly AudioClip[] clips = { new AudioClip("clip_a", 0.5f), new AudioClip("clip_b", 0.5f) };
 	private static readonly Material color = new Material("Color"), grayscale = new Material("Grayscale");
@@ -135,7 +137,7 @@ public static class Scenes
 		squirrel.AddComponent<SpriteRenderer>();
 		squirrel.AddComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.3f);
 		var angry = squirrel.AddComponent<SquirrelObstacle>();
-		angry._angryAt = -1.6f;
+		angry._angryAt = -1.4f;
 		angry._friendlySprite = new Sprite("squirrel");
 		angry._angrySprite = new Sprite("squirrel_angry");
 		angry._squirrelSound = Sound("squirrel_sound", squirrel);
@@ -171,6 +173,7 @@ public static class Scenes
 		foreach (var name in new[] { "start_background", "easter_egg", "cloud", "bird", "leaf" })
 		{
 			var go = Prefab(name);
+			if (name == "easter_egg") go.tag = "EasterEgg";
 			if (name == "leaf") go.AddComponent<SkeletonAnimation>();
 			else go.AddComponent<SpriteRenderer>().sprite = new Sprite(name);
 			go.AddComponent<ScrollSystem>()._relativeSpeed = name == "start_background" || name == "easter_egg" ? 1 : 0;
@@ -233,19 +236,24 @@ public static class Scenes
 		var ads = Obj("Ads").AddComponent<ShowAdScript>();
 		ads._adBackdrop = adBackdrop = Obj("AdBackdrop", canvas, false);
 
-		var sky = Obj("Sky").AddComponent<SkyController>();
+		sky = Obj("Sky").AddComponent<SkyController>();
 		sky._day = Obj("Day", sky.gameObject);
 		sky._dusk = Obj("Dusk", sky.gameObject);
 		sky._night = Obj("Night", sky.gameObject);
 		foreach (var layer in new[] { sky._day, sky._dusk, sky._night }) layer.AddComponent<MeshRenderer>();
+		sky._day.GetComponent<MeshRenderer>().sharedMaterial.SetFloat(Shader.PropertyToID("_Alpha"), 1);
 		sky._fadeTime = 2;
-		var clouds = Obj("Clouds").AddComponent<CloudSpawner>();
-		clouds._prefabName = "Prefabs/cloud";
-		clouds._maxCloudCount = 3;
-		var birds = Obj("Birds").AddComponent<BackgroundBirdSpawner>();
-		birds._prefabName = "Prefabs/bird";
-		birds._maxBirdCount = 2;
-		Obj("Leaves").AddComponent<FallingLeavesSpawner>()._prefabName = "Prefabs/leaf";
+		var cloudSpawner = Obj("Clouds").AddComponent<CloudSpawner>();
+		cloudSpawner._prefabName = "Prefabs/cloud";
+		cloudSpawner._maxCloudCount = 3;
+		var birdSpawner = Obj("Birds").AddComponent<BackgroundBirdSpawner>();
+		birdSpawner._prefabName = "Prefabs/bird";
+		birdSpawner._maxBirdCount = 2;
+		var leafSpawner = Obj("Leaves").AddComponent<FallingLeavesSpawner>();
+		leafSpawner._prefabName = "Prefabs/leaf";
+		clouds = cloudSpawner.transform;
+		birds = birdSpawner.transform;
+		leaves = leafSpawner.transform;
 
 		var pools = Obj("Pools").AddComponent<PoolSetup>();
 		pools.poolData = new[] { Pool("Prefabs/coin_bronze", 4), Pool("Prefabs/branch_1", 2), Pool("Prefabs/woodpecker", 1), Pool("Prefabs/CoinValue", 3) };
@@ -328,14 +336,14 @@ public static class Scenes
 		tutorial._upgradeButton = Button("TutorialUpgrade", panels[6], () => game.ShowUpgradeScene());
 		tutorial._realContinueButton = continueButton;
 		tutorial._realUpgradeButton = upgrades;
-		tutorial._switchDistance = 3;
+		tutorial._switchDistance = 1.2f;
 		tutorial._rocketDistance = 10;
 
 		var climberObject = Obj("Climber", null, true, "Player").At(-0.85f, -2.5f);
 		var skeleton = ClimberSkeleton();
 		climberObject.AddComponent<SkeletonAnimation>().skeletonDataAsset = skeleton;
 		climberObject.AddComponent<Rigidbody2D>();
-		climberObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.6f);
+		climberObject.AddComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.4f);
 		var skin = climberObject.AddComponent<CombinedSkin>();
 		skin._dataAsset = skeleton;
 		climber = climberObject.AddComponent<ClimberController>();
