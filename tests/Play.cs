@@ -35,6 +35,48 @@ public static class Play
 		foreach (var command in commands) Host.Command(command);
 	}
 
+	public static void Until(Func<bool> done, float seconds = 30)
+	{
+		for (int f = 0; f < seconds * Engine.FrameRate && !done(); f++) Engine.Frame();
+	}
+
+	// Steers as a player would: a touch on the other half when an obstacle comes near on the climber's side.
+	public static void Dodge(float seconds, Action eachFrame = null)
+	{
+		var side = Scenes.climber.transform.position.x < 0 ? "left" : "right";
+		for (int f = 0; f < seconds * Engine.FrameRate && AppModel._alive; f++)
+		{
+			var y = Scenes.climber.transform.position.y;
+			var near = UnityEngine.Object.FindObjectsOfType(typeof(Collider2D)).Cast<Collider2D>()
+				.Where(c => c.gameObject.layer == LayerMask.NameToLayer("Obstacles"))
+				.Where(c => c.transform.position.y - y > -1.2f && c.transform.position.y - y < (c.GetComponent<SquirrelObstacle>() ? 5.5f : 3f))
+				.Select(c => c.transform.position.x < 0 ? "left" : "right").Distinct().ToList();
+			if (near.Count == 1 && near[0] == side)
+			{
+				side = side == "left" ? "right" : "left";
+				Do("touch " + side, "release");
+			}
+			else Engine.Frame();
+			if (eachFrame != null) eachFrame();
+		}
+	}
+
+	public static string Printed(Action action)
+	{
+		var output = Console.Out;
+		var printed = new StringWriter();
+		Console.SetOut(printed);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(output);
+		}
+		return printed.ToString();
+	}
+
 	public static string Saved()
 	{
 		Thread.Sleep(300);

@@ -9,8 +9,15 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
+		private string objectName;
 		internal bool destroyed;
+
+		// A component is named after its game object, as in Unity.
+		public string name
+		{
+			get { return this is Component c && c.gameObject != null ? c.gameObject.name : objectName; }
+			set { objectName = value; }
+		}
 
 		public static bool operator ==(Object a, Object b)
 		{
