@@ -65,7 +65,7 @@ public static class Host
 			var collider = go.GetComponent<BoxCollider2D>();
 			go.GetComponent<PressGesture>().Press(go.transform.position, collider);
 			go.GetComponent<ReleaseGesture>().Release(go.transform.position, collider);
-			Engine.Run(0.15f);
+			Engine.Run(0.1f);
 		}
 		else if (button != null && button.enabled)
 		{

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -75,6 +76,24 @@ public static class Play
 			Console.SetOut(output);
 		}
 		return printed.ToString();
+	}
+
+	public static string RunHost(string dataPath, string input)
+	{
+		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+		};
+		start.Environment["GAME_DATA_PATH"] = dataPath;
+		using (var host = Process.Start(start))
+		{
+			host.StandardInput.Write(input);
+			host.StandardInput.Close();
+			var output = host.StandardOutput.ReadToEnd();
+			host.WaitForExit();
+			return output;
+		}
 	}
 
 	public static string Saved()

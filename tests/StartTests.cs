@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -60,31 +59,13 @@ public class StartTests
 		Assert.Contains("soundOn", Play.LastEvent("soundOn"));
 	}
 
-	private static string RunHost(string dataPath, string input)
-	{
-		var start = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "Example.dll"))
-		{
-			RedirectStandardInput = true,
-			RedirectStandardOutput = true,
-		};
-		start.Environment["GAME_DATA_PATH"] = dataPath;
-		using (var host = Process.Start(start))
-		{
-			host.StandardInput.Write(input);
-			host.StandardInput.Close();
-			var output = host.StandardOutput.ReadToEnd();
-			host.WaitForExit();
-			return output;
-		}
-	}
-
 	[Fact]
 	public void ProgressSurvivesARestartOfTheHost()
 	{
 		var dataPath = Path.Combine(Path.GetTempPath(), "game-restart-" + System.Guid.NewGuid().ToString("N"));
-		var first = RunHost(dataPath, "click Sound\nclick Play\nwait 3\nstate\n");
+		var first = Play.RunHost(dataPath, "click Sound\nclick Play\nwait 3\nstate\n");
 		Assert.Contains("menu: shown, Best 1", first);
-		var second = RunHost(dataPath, "state\n");
+		var second = Play.RunHost(dataPath, "state\n");
 		Assert.Contains("menu: shown, Best 1", second);
 		Assert.Contains("sound: off", second);
 		Assert.Contains("total coins 5", second);

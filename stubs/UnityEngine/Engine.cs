@@ -199,7 +199,6 @@ namespace UnityEngine
 
 		private static void Deactivate(GameObject go)
 		{
-			if (!go.activeSelf && go.components.All(c => !c.enabledCalled)) return;
 			foreach (var c in go.components.ToArray())
 			{
 				if (c.enabledCalled)
@@ -208,7 +207,10 @@ namespace UnityEngine
 					Call(c, "OnDisable");
 				}
 			}
-			foreach (Transform child in go.transform) Deactivate(child.gameObject);
+			foreach (Transform child in go.transform)
+			{
+				if (child.gameObject.activeSelf) Deactivate(child.gameObject);
+			}
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
