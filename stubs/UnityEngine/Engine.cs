@@ -67,7 +67,7 @@ namespace UnityEngine
 
 		public static void Run(float seconds)
 		{
-			int frames = Mathf.CeilToInt(seconds * FrameRate - 0.001f);
+			int frames = Mathf.CeilToInt(seconds * FrameRate - 0.01f);
 			for (int i = 0; i < frames; i++) Frame();
 		}
 
