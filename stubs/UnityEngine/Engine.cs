@@ -21,7 +21,7 @@ namespace UnityEngine
 		private static readonly List<Action> later = new List<Action>();
 		private static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 		private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-		public static int frameCount { get; private set; }
+		internal static int frameCount;
 
 		// Objects made inside build stay asleep until it returns, as a scene's objects do while it loads.
 		public static void Hold(Action build)

@@ -1,9 +1,6 @@
 // Stand-in for UnityEngine.Object: names, deferred destroy, null-equality of destroyed objects, Instantiate.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -43,11 +40,6 @@ namespace UnityEngine
 		public override int GetHashCode()
 		{
 			return base.GetHashCode();
-		}
-
-		public override string ToString()
-		{
-			return name;
 		}
 
 		public static void Destroy(Object obj)
