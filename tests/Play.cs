@@ -96,10 +96,19 @@ public static class Play
 		}
 	}
 
+	// Saves run on their own threads, one after another: waits until the file has stayed as it is for a while.
 	public static string Saved()
 	{
-		Thread.Sleep(300);
-		return Path.Combine(Application.persistentDataPath, "data.gd");
+		var file = Path.Combine(Application.persistentDataPath, "data.gd");
+		var last = DateTime.MinValue;
+		for (int i = 0; i < 50; i++)
+		{
+			Thread.Sleep(150);
+			var written = File.GetLastWriteTimeUtc(file);
+			if (written == last) break;
+			last = written;
+		}
+		return file;
 	}
 
 	public static string LastEvent(string name)
