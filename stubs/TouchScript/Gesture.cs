@@ -17,17 +17,19 @@ namespace TouchScript.Gestures
 			return hit.RaycastHit2D.collider != null;
 		}
 
-		protected void SetHit(Vector3 point, Collider2D collider)
+		// Stores the hit, then raises the gesture's event with the gesture as sender.
+		protected void Raise(EventHandler<EventArgs> handler, Vector3 point, Collider2D collider)
 		{
 			hit = new TouchHit { Point = point, RaycastHit2D = new RaycastHit2D { collider = collider } };
+			if (handler != null)
+			{
+				handler(this, EventArgs.Empty);
+			}
 		}
 
-		protected void RaiseStateChanged()
+		protected void RaiseStateChanged(Vector3 point, Collider2D collider)
 		{
-			if (StateChanged != null)
-			{
-				StateChanged(this, EventArgs.Empty);
-			}
+			Raise(StateChanged, point, collider);
 		}
 	}
 }

@@ -10,11 +10,7 @@ namespace TouchScript.Gestures
 
 		public void Press(Vector3 point, Collider2D collider)
 		{
-			SetHit(point, collider);
-			if (Pressed != null)
-			{
-				Pressed(this, EventArgs.Empty);
-			}
+			Raise(Pressed, point, collider);
 		}
 	}
 }

@@ -10,11 +10,7 @@ namespace TouchScript.Gestures
 
 		public void Release(Vector3 point, Collider2D collider)
 		{
-			SetHit(point, collider);
-			if (Released != null)
-			{
-				Released(this, EventArgs.Empty);
-			}
+			Raise(Released, point, collider);
 		}
 	}
 }

@@ -7,8 +7,7 @@ namespace TouchScript.Gestures
 	{
 		public void Move(Vector3 point, Collider2D collider)
 		{
-			SetHit(point, collider);
-			RaiseStateChanged();
+			RaiseStateChanged(point, collider);
 		}
 	}
 }
