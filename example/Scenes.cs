@@ -336,7 +336,7 @@ public static class Scenes
 		tutorial._upgradeButton = Button("TutorialUpgrade", panels[6], () => game.ShowUpgradeScene());
 		tutorial._realContinueButton = continueButton;
 		tutorial._realUpgradeButton = upgrades;
-		tutorial._switchDistance = 1.2f;
+		tutorial._switchDistance = 0.5f;
 		tutorial._rocketDistance = 10;
 
 		var climberObject = Obj("Climber", null, true, "Player").At(-0.85f, -2.5f);

@@ -230,13 +230,14 @@ public class ClimbTests
 	{
 		Play.Fresh(tutorialsSeen: false);
 		AppModel._data._coinCount = 30;
-		Play.Do("click Play", "wait 1", "touch right", "release");
-		Play.Until(() => AppModel._tutorialVisible);
+		Play.Do("click Play");
+		Play.Until(() => AppModel._tutorialVisible || !AppModel._alive);
+		Assert.True(AppModel._alive);
 		Assert.True(Scenes.tutorial._switch.activeSelf);
 		Assert.Equal(0, Time.timeScale);
 		Play.Do("wait 1", "touch right", "release");
 		Assert.True(Scenes.tutorial._switch.activeSelf);
-		Play.Do("wait 1.1", "touch left", "release");
+		Play.Do("wait 1.1", "touch right", "release");
 		Assert.False(Scenes.tutorial._switch.activeSelf);
 		Assert.Equal(1, Time.timeScale);
 		AppModel._currentDistance = 10.5f;

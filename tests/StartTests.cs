@@ -63,12 +63,12 @@ public class StartTests
 	public void ProgressSurvivesARestartOfTheHost()
 	{
 		var dataPath = Path.Combine(Path.GetTempPath(), "game-restart-" + System.Guid.NewGuid().ToString("N"));
-		var first = Play.RunHost(dataPath, "click Sound\nclick Play\nwait 3\nstate\n");
-		Assert.Contains("menu: shown, Best 1", first);
+		var first = Play.RunHost(dataPath, "click Sound\nclick Play\nwait 4\ntouch right\nrelease\nwait 4\nstate\n");
+		Assert.Contains("menu: shown, Best 2", first);
 		var second = Play.RunHost(dataPath, "state\n");
-		Assert.Contains("menu: shown, Best 1", second);
+		Assert.Contains("menu: shown, Best 2", second);
 		Assert.Contains("sound: off", second);
-		Assert.Contains("total coins 5", second);
+		Assert.Contains("total coins 7", second);
 	}
 
 	[Fact]
