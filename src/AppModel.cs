@@ -62,7 +62,7 @@ public static class AppModel
 			
 			var currentVelocity = InitialVelocity + ((doubleVelocityDistance * 2) + (regularVelocityDistance * 1.5f)) * 0.0188f;
 			
-			return currentVelocity;
+			return Mathf.Min(currentVelocity, MaxVelocity);
 		}
 		
 		return MaxVelocity;
@@ -81,9 +81,10 @@ public static class AppModel
 		if (File.Exists(fullPath))
 		{
 			var binaryFormatter = new BinaryFormatter();
-			var file = File.Open(fullPath, FileMode.Open);
-			_data = (GameData) binaryFormatter.Deserialize(file);
-			file.Close();
+			using (var file = File.Open(fullPath, FileMode.Open))
+			{
+				_data = (GameData) binaryFormatter.Deserialize(file);
+			}
 		}
 	}
 	

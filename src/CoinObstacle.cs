@@ -45,7 +45,7 @@ public class CoinObstacle : Obstacle
 		parentObject = parent.gameObject;
 		parent.position = position;
 		parent.localScale = new Vector3(0.75f, 0.75f, 0.75f);
-		parent.localPosition = new Vector3(parent.localPosition.x + (side == Side.Right ? _offsetX : _leftOffsetX), parent.localPosition.y + _offsetY, transform.localPosition.z);
+		parent.localPosition = new Vector3(parent.localPosition.x + (side == Side.Right ? _offsetX : _leftOffsetX), parent.localPosition.y + _offsetY, parent.localPosition.z);
 		collider.enabled = true;
 	}
 

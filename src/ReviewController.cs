@@ -90,7 +90,7 @@ public class ReviewController : MonoBehaviour
 		}
 		else if (AppModel._data._likeState == LikeState.Yes && AppModel._data._reviewState == ReviewState.Yes)
 		{
-			Application.OpenURL ("market://details?q=pname:com.example.treegame/");
+			Application.OpenURL ("market://details?id=com.example.treegame");
 		}
 	}
 

@@ -158,6 +158,7 @@ public class SectionSpawner : MonoBehaviour {
 		foreach (var score in scores)
 		{
 			UnityEngine.SocialPlatforms.IUserProfile user = FindUser(users, score.userID);
+			if (user == null) continue;
 			SpawnScoreLabel(score.rank, score.value, user.userName);
 		}
 		});

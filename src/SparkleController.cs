@@ -30,7 +30,7 @@ public class SparkleController : MonoBehaviour {
 		pos.z = gameObject.transform.position.z;
 
 		sparkle = GameObject.Instantiate(_sparklePrefab, pos, Quaternion.identity) as GameObject;
-		sparkle.transform.SetParent(gameObject.transform, false);
+		sparkle.transform.SetParent(gameObject.transform, true);
 		sparkle.GetComponent<Animator>().SetFloat(delayHash, Random.Range(1f, 2f));
 	}
 

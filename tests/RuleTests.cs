@@ -7,8 +7,9 @@ public class RuleTests
 	[Theory]
 	[InlineData(0f, 3.54f)]
 	[InlineData(100f, 3.54f + (100 + 75) * 0.0188f)]
+	[InlineData(150f, 7.965f)]
 	[InlineData(156f, 7.965f)]
-	public void SpeedDoublesItsGainUpTo50mThenGrowsSlowerUntilTheMaxAt156m(float distance, float speed)
+	public void SpeedDoublesItsGainUpTo50mThenGrowsSlowerButNeverPastTheMax(float distance, float speed)
 	{
 		AppModel._currentDistance = distance;
 		Assert.Equal(speed, AppModel.GetCurrentSpeed(), 3);

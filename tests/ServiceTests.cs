@@ -27,6 +27,7 @@ public class ServiceTests
 	public void UpgradesCostCoinsAreFreeOnceBoughtAndChangeTheClimber()
 	{
 		Play.Fresh();
+		Scenes.buttons["Upgrades"].transform.position = new Vector3(200, -300);
 		AppModel._data._coinCount = 400;
 		Play.Do("click Upgrades");
 		Assert.Equal("Level: 1", Scenes.level.text);
@@ -55,6 +56,7 @@ public class ServiceTests
 		Play.Until(() => !AppModel._alive);
 		Play.Do("wait 0.1");
 		Assert.Equal(1, Scenes.buttons["Upgrades"].transform.GetChild(1).childCount);
+		Assert.InRange(Scenes.buttons["Upgrades"].transform.GetChild(1).GetChild(0).position.y, -315, -285);
 		Assert.True(Scenes.buttons["Upgrades"].GetComponent<Animator>().GetBool("CanAffordUpgrade"));
 		Play.Do("click Upgrades", "click Upgrade", "click Upgrade");
 		Assert.Single(GameObject.FindGameObjectsWithTag("UpgradeScene"));
@@ -74,7 +76,7 @@ public class ServiceTests
 		Assert.Equal("Great!\nWould you like\nto rate it?", Scenes.reviewText.text);
 		Play.Do("click ReviewYes");
 		Assert.False(Scenes.review.activeSelf);
-		Assert.StartsWith("market://details", Application.openedURL);
+		Assert.Equal("market://details?id=com.example.treegame", Application.openedURL);
 	}
 
 	[Fact]

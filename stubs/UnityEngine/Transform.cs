@@ -20,7 +20,6 @@ namespace UnityEngine
 
 		public void SetParent(Transform newParent, bool worldPositionStays = true)
 		{
-			if (newParent == null) newParent = null;
 			var world = position;
 			bool wasActive = gameObject.activeInHierarchy;
 			parentTransform?.children.Remove(this);
