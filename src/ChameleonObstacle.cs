@@ -11,8 +11,8 @@ public class ChameleonObstacle : Obstacle
 	public GameObject _tongue;
 	public RandomSound _tongueSound;
 
-	private float _offsetX = 0.65f;
-	private float _offsetRightX = 0.35f;
+	private float _leftOffsetX = 0.65f;
+	private float _rightOffsetX = 0.35f;
 	private float _offsetY = -1.1f;
 	private ChameleonState state;
 	private SkeletonAnimation skeletonAnimation;
@@ -45,7 +45,7 @@ public class ChameleonObstacle : Obstacle
 
 		state = ChameleonState.Transparent;
 
-		transform.localPosition = new Vector3(transform.localPosition.x + (_side == Side.Left ? _offsetX : _offsetRightX), transform.localPosition.y + _offsetY, transform.localPosition.z);
+		transform.localPosition = new Vector3(transform.localPosition.x + (_side == Side.Left ? _leftOffsetX : _rightOffsetX), transform.localPosition.y + _offsetY, transform.localPosition.z);
 
 		skeletonAnimation = _tongue.GetComponent<SkeletonAnimation>();
 		spriteRenderer = GetComponent<SpriteRenderer>();

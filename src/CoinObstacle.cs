@@ -7,7 +7,7 @@ public class CoinObstacle : Obstacle
 	public int _value;
 	public GameObject _coinValuePrefab;
 
-	private float _offsetX = 0.5f;
+	private float _rightOffsetX = 0.5f;
 	private float _leftOffsetX = 0.6f;
 	private float _offsetY = -0.25f;
 
@@ -45,7 +45,7 @@ public class CoinObstacle : Obstacle
 		parentObject = parent.gameObject;
 		parent.position = position;
 		parent.localScale = new Vector3(0.75f, 0.75f, 0.75f);
-		parent.localPosition = new Vector3(parent.localPosition.x + (side == Side.Right ? _offsetX : _leftOffsetX), parent.localPosition.y + _offsetY, parent.localPosition.z);
+		parent.localPosition = new Vector3(parent.localPosition.x + (side == Side.Right ? _rightOffsetX : _leftOffsetX), parent.localPosition.y + _offsetY, parent.localPosition.z);
 		collider.enabled = true;
 	}
 

@@ -42,23 +42,23 @@ public class HangGliderObstacle : Obstacle
 		state = GliderState.Waiting;
 		transform.position = position;
 
-		Vector3 localTransform = transform.localPosition;
+		Vector3 localPosition = transform.localPosition;
 		Vector3 localScale = transform.localScale;
 
 		if (_side == Side.Right) 
 		{
 			localScale.x = 0.75f;
-			localTransform.x = 8;
+			localPosition.x = 8;
 		}
 		else 
 		{
 			localScale.x = -0.75f;
-			localTransform.x = -1;
+			localPosition.x = -1;
 		}
 		localScale.y = 0.75f;
 
 		transform.localScale = localScale;
-		transform.localPosition = localTransform;
+		transform.localPosition = localPosition;
 
 		scroll._horizontalSpeed = 0;
 	}

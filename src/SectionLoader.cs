@@ -150,18 +150,18 @@ public class SectionLoader : MonoBehaviour
 		return prefab + index;
 	}
 	
-	string GetCoinName(string type)
+	string GetCoinName(string objectName)
 	{
 		string coin = "Prefabs/coin_bronze";
 		
 		if (AppModel._currentDistance < 156f)
 		{
-			if (type.Contains("Colliders_coin_silver")) { coin = "Prefabs/coin_silver"; }
-			else if (type.Contains("Colliders_coin_gold")) { coin = "Prefabs/coin_gold"; }
+			if (objectName.Contains("Colliders_coin_silver")) { coin = "Prefabs/coin_silver"; }
+			else if (objectName.Contains("Colliders_coin_gold")) { coin = "Prefabs/coin_gold"; }
 		}
 		else if (AppModel._currentDistance >= 156f)
 		{
-			if (type.Contains("Colliders_coin_bronze")) { coin = "Prefabs/coin_silver"; }
+			if (objectName.Contains("Colliders_coin_bronze")) { coin = "Prefabs/coin_silver"; }
 			else { coin = "Prefabs/coin_gold"; }
 		}
 		

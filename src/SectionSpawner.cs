@@ -71,7 +71,7 @@ public class SectionSpawner : MonoBehaviour {
 			
 			if (AppModel._currentDistance > 156f && !easterEggShown)
 			{
-				SpanwEasterEgg();
+				SpawnEasterEgg();
 			}
 		}
 	}
@@ -117,7 +117,7 @@ public class SectionSpawner : MonoBehaviour {
 		}
 	}
 	
-	void SpanwEasterEgg()
+	void SpawnEasterEgg()
 	{
 		Vector3 pos = new Vector3(2f, 8f);
 		Instantiate(_easterEggPrefab, pos, Quaternion.identity);
@@ -207,12 +207,12 @@ public class SectionSpawner : MonoBehaviour {
 		Vector3 pos = new Vector3(20, position.y, 0);
 		
 		// Spawn label
-		GameObject tmp = (GameObject)Instantiate(_scoreLabelPrefab, pos, Quaternion.identity);
+		GameObject scoreLabel = Instantiate(_scoreLabelPrefab, pos, Quaternion.identity);
 		
 		/* Set the parent to the canvas; this way the screen space should work properly and everything works as expected. */
-		tmp.transform.SetParent(_scoreCanvas.transform, false);
+		scoreLabel.transform.SetParent(_scoreCanvas.transform, false);
 		
-		tmp.GetComponent<UnityEngine.UI.Text>().text = rank + ": " + name;
+		scoreLabel.GetComponent<UnityEngine.UI.Text>().text = rank + ": " + name;
 	}
 	
 	void PositionSection(GameObject section)

@@ -87,11 +87,11 @@ public class TinyXmlReader
 	
 	public bool Read(string endingTag)
 	{
-		bool succesful = Read();
+		bool successful = Read();
 		// Returns false on the matching closing tag, so a while loop over Read(tag) stops there.
 		if ((tagName == endingTag) && !isOpeningTag)
-			succesful = false;
+			successful = false;
 		
-		return succesful;
+		return successful;
 	}
 }
