@@ -42,9 +42,6 @@ public class MainInput : MonoBehaviour
 
 	private void ReleasedHandler(object sender, EventArgs e) 
 	{
-		TouchHit hit = GetHit(sender as ReleaseGesture);
-		ClimberSide side = GetSide(hit);
-
 		climberController.HandleTouchEnd();
 		touchSide = ClimberSide.Switching;
 	}

@@ -29,7 +29,7 @@ public class SparkleController : MonoBehaviour {
 		pos.y = gameObject.transform.position.y + Random.Range(-15, 15);
 		pos.z = gameObject.transform.position.z;
 
-		sparkle = GameObject.Instantiate(_sparklePrefab, pos, Quaternion.identity) as GameObject;
+		sparkle = GameObject.Instantiate(_sparklePrefab, pos, Quaternion.identity);
 		sparkle.transform.SetParent(gameObject.transform, true);
 		sparkle.GetComponent<Animator>().SetFloat(delayHash, Random.Range(1f, 2f));
 	}

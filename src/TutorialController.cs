@@ -39,14 +39,8 @@ public class TutorialController : MonoBehaviour {
 		instance = this;
 		animator = GetComponent<Animator>();
 
-		_continueButton._onClick.AddListener(new UnityEngine.Events.UnityAction(() => {
-			HideTutorial();
-			return;
-		}));
-		_upgradeButton._onClick.AddListener(new UnityEngine.Events.UnityAction(() => {
-			HideTutorial();
-			return;
-		}));
+		_continueButton._onClick.AddListener(HideTutorial);
+		_upgradeButton._onClick.AddListener(HideTutorial);
 	}
 
 	void Update(){
