@@ -154,12 +154,12 @@ public class SectionLoader : MonoBehaviour
 	{
 		string coin = "Prefabs/coin_bronze";
 		
-		if (AppModel._currentDistance < 156f)
+		if (AppModel._currentDistance < AppModel.LevelLength)
 		{
 			if (objectName.Contains("Colliders_coin_silver")) { coin = "Prefabs/coin_silver"; }
 			else if (objectName.Contains("Colliders_coin_gold")) { coin = "Prefabs/coin_gold"; }
 		}
-		else if (AppModel._currentDistance >= 156f)
+		else if (AppModel._currentDistance >= AppModel.LevelLength)
 		{
 			if (objectName.Contains("Colliders_coin_bronze")) { coin = "Prefabs/coin_silver"; }
 			else { coin = "Prefabs/coin_gold"; }

@@ -69,7 +69,7 @@ public class SectionSpawner : MonoBehaviour {
 				}
 			}
 			
-			if (AppModel._currentDistance > 156f && !easterEggShown)
+			if (AppModel._currentDistance > AppModel.LevelLength && !easterEggShown)
 			{
 				SpawnEasterEgg();
 			}
